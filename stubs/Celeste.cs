@@ -12,9 +12,6 @@ namespace Monocle {
     public class Entity {
         public bool Visible = true;
     }
-
-    public class Component {
-    }
 }
 
 namespace FMOD.Studio {
@@ -128,7 +125,7 @@ namespace Celeste {
         }
     }
 
-    public class SoundSource : Component {
+    public class SoundSource {
         public void Play(string path) {
             Console.WriteLine("play " + path);
         }
