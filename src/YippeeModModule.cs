@@ -202,5 +202,20 @@ public class YippeeModModule : EverestModule {
     public override void Unload() {
         Everest.Events.Level.OnComplete -= OnComplete;
         Everest.Events.Level.OnTransitionTo -= OnTransitionTo;
+
+        On.Celeste.Strawberry.OnPlayer -= Strawberry_OnPlayer;
+        On.Celeste.Strawberry.OnCollect -= Strawberry_OnCollect;
+        On.Celeste.Cassette.OnPlayer -= Cassette_OnPlayer;
+        On.Celeste.Key.OnPlayer -= Key_OnPlayer;
+        On.Celeste.Key.RegisterUsed -= Key_RegisterUsed;
+        On.Celeste.DashSwitch.OnDashed -= DashSwitch_OnDashed;
+        On.Celeste.Checkpoint.TurnOn -= Checkpoint_TurnOn;
+        On.Celeste.HeartGem.Collect -= HeartGem_Collect;
+        On.Celeste.StrawberrySeed.OnPlayer -= StrawberrySeed_OnPlayer;
+        On.Celeste.StrawberrySeed.OnAllCollected -= StrawberrySeed_OnAllCollected;
+        On.Celeste.Player.DashBegin -= Player_DashBegin;
+        On.Celeste.Player.UseRefill -= Player_UseRefill;
+        On.Celeste.TheoCrystal.Die -= TheoCrystal_Die;
+        On.Celeste.Torch.OnPlayer -= Torch_OnPlayer;
     }
 }

@@ -50,7 +50,7 @@ public class YippeeTests {
     }
 
     [Fact]
-    public void UnloadStopsLevelEvents() {
-        Assert.Equal(new[] { 0, 0, 0 }, Plays("unload complete transition"));
+    public void UnloadStopsAllTriggers() {
+        Assert.Equal(new[] { 0, 0, 0, 0 }, Plays("unload complete transition collect"));
     }
 }
