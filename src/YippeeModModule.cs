@@ -35,7 +35,7 @@ public class YippeeModModule : EverestModule {
     }
 
     public YippeeModModule() {
-        // The static accessors below all go through Instance, so it must be set before any of them
+        // The static accessors above all go through Instance, so it must be set before any of them
         // is read.
         Instance = this;
         source = new SoundSource();
